@@ -375,10 +375,10 @@ public class Movement : MonoBehaviour {
                         Application.LoadLevel ("Menu");
                         break;
                     case ("Leadboards"):
+                        Social.ShowLeaderboardUI ();
                         break;
                     case ("SubmitScore"):
-                        // Submits a fixed 1000 rather than the current score.
-                        GetComponent<PlayerLife> ().SubmitScore (1000);
+                        GetComponent<PlayerLife> ().SubmitScore (InGameUIDisplay.Instance.distance);
                         break;
                     case ("SoundOn"):
                     case("SoundOff"):

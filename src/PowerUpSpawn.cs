@@ -195,8 +195,8 @@ public class PowerUpSpawn : MonoBehaviour
                 break;
                 
             case "Cop":
-                //Crash all cops and reset the cop level
-                spawnManager.copLevels = 0;
+                //Crash all cops and reset the cop level through the adding setter
+                spawnManager.copLevels = -spawnManager.copLevels;
                 // Every car tagged "Police" is crashed, using the same reason string as a missile
                 // hit.
                 GameObject[] copCars = GameObject.FindGameObjectsWithTag("Police");

@@ -47,7 +47,7 @@ public class SpawnManager : MonoBehaviour {
 		// Full cop pool size. CopsActive treats an inactive count equal to this as no cops on the
 		// road.
 		copLength = inactiveCopList.Count;
-		StartCoroutine(SpawnCars());
+		StartCoroutine("SpawnCars");
 		longSpawn = 5;
 		InvokeRepeating("CopsActive",1f, 1f);
 	}
@@ -93,7 +93,7 @@ public class SpawnManager : MonoBehaviour {
 	public void IncreaseDifficulty(){
 		StopCoroutine("SpawnCars");
 		longSpawn--;
-		StartCoroutine(SpawnCars());
+		StartCoroutine("SpawnCars");
 	}
 
 	/// <summary>
@@ -217,7 +217,7 @@ public class SpawnManager : MonoBehaviour {
 		yield return new WaitForSeconds(wait);
 		// The new run executes up to its first yield before spawnTimes is raised, so it reads the
 		// count from before this increment.
-		StartCoroutine(SpawnCars());
+		StartCoroutine("SpawnCars");
 		spawnTimes++;
 	}
 
