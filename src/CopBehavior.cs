@@ -33,7 +33,7 @@ public class CopBehavior : MonoBehaviour
         transform.Translate(new Vector3(steer, distance, 0));
         if (transform.position.z > farPast)
         {
-            CrashMe("escaped");
+            CrashMe("passed");
         }
     }
 
@@ -51,7 +51,7 @@ public class CopBehavior : MonoBehaviour
         {
             return;
         }
-        Debug.Log("cop crashed: " + reason);
+        Debug.Log(name + " off the road: " + reason);
         isActive = false;
         spawnManager.currentActiveCops--;
         transform.position = ogPos;

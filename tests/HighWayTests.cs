@@ -98,7 +98,7 @@ public class HighWayTests
         Assert.True(Play.Get<Animator>("Sirens").enabled);
         Play.SteerTo(cop.transform.position.x);
         string said = Play.Do("tap PowerUp2", "wait 1");
-        Assert.Contains("cop crashed: OilSlick", said);
+        Assert.Contains("off the road: OilSlick", said);
         Assert.Equal("InactiveCops", cop.tag);
         Assert.Equal(0, Play.Get<SpawnManager>("SpawnManager").currentActiveCops);
         Play.Do("wait 1");
