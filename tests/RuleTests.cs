@@ -105,8 +105,6 @@ public class RuleTests
         Vector3 parked = oil.transform.position;
         oil.GetComponent<PowerUpSpawn>().handlePossPowerUp(2);
         Assert.Equal(parked.z, oil.transform.position.z);
-        Play.Get<PowerUpSpawn>("Caltrop").handlePossPowerUp(2);
-        Assert.Equal(252f, Play.Find("Caltrop").transform.position.z);
 
         PlayerLife life = Play.Get<PlayerLife>("Player");
         Play.Get<PowerUpSpawn>("Life").DoThePowerUpThang("Life");

@@ -73,7 +73,6 @@ namespace UnityEngine
 
         static void Remove(Object obj)
         {
-            if (obj is Component component) obj = component.gameObject;
             GameObject gone = (GameObject)obj;
             gone.transform.parent?.children.Remove(gone.transform);
             foreach (Transform child in gone.transform.children.ToList()) Remove(child.gameObject);
