@@ -174,11 +174,10 @@ public static class Scenes
             Box(Thing("Oil" + (i + 1), -1000f, -1000f, 1f, tag: "OilSlick"), 10f, 10f);
             Box(Thing("Caltrops" + (i + 1), -1000f, -1000f, 1f, tag: "Caltrop"), 10f, 10f);
         }
-        // PowerUps greys its icons by the order they are found in: caltrop, EMP, shield, oil.
         GameObject[] icons = new GameObject[4];
-        foreach (int i in new[] { 2, 3, 0, 1 })
+        for (int i = 0; i < 4; i++)
         {
-            icons[i] = Button("PowerUp" + (i + 1), -45f + i * 15f, bottomRow, tag: "PowerUpIcon");
+            icons[i] = Button("PowerUp" + (i + 1), -45f + i * 15f, bottomRow);
             icons[i].AddComponent<Animator>().enabled = false;
         }
         powerUps.smokeText = Text("ShieldStock", icons[0]);

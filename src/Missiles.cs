@@ -69,8 +69,10 @@ public class Missiles : MonoBehaviour {
         else if(other.gameObject.tag == "TextingDriver" || other.gameObject.tag == "NormalDriver")
         {
                
-            // The collision path crashes the car but, unlike the trigger path, never reports a
-            // texting-driver hit.
+            if(other.gameObject.tag == "TextingDriver")
+            {
+                pCollision.TextingDriverHit();
+            }
             other.gameObject.GetComponent<CarBehavior>().CrashMe();
             isActive = false;
             gameObject.transform.position = gameObject.transform.parent.transform.position;

@@ -189,9 +189,8 @@ public class PowerUps : MonoBehaviour
 
 
 
-        // Search order is not guaranteed, so the index each icon gets from this list is not fixed
-        // by the code.
-        powerupButtons = new List<GameObject>(GameObject.FindGameObjectsWithTag("PowerUpIcon"));
+        // Found by name in the order CheckAmount indexes them: caltrop, EMP, shield, oil.
+        powerupButtons = new List<GameObject> { GameObject.Find("PowerUp3"), GameObject.Find("PowerUp4"), GameObject.Find("PowerUp1"), GameObject.Find("PowerUp2") };
 
 
 

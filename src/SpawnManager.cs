@@ -190,7 +190,7 @@ public class SpawnManager : MonoBehaviour {
 			wait = Random.Range(2,3);
 			spawnSecond = true;
 		} else {
-			wait = Random.Range(1,2);
+			wait = Random.Range(1,3);
 			spawnSecond = true;
 			if (wait == 2){
 				spawnThird = true;
@@ -271,12 +271,12 @@ public class SpawnManager : MonoBehaviour {
 			tempBadNames.Add("set3_6");
 			tempBadNames.Add("set3_7");
 			tempBadNames.Add("set3_8");
-			if (stopCheck != 3 || stopCheck != 1) {
+			if (stopCheck != 3 && stopCheck != 1) {
 				bool check = tempBadNames.Contains(inactiveCarList[0].transform.FindChild("Car").gameObject.GetComponent<SpriteRenderer>().sprite.name);
 				while (check) {
-					check = tempBadNames.Contains(inactiveCarList[0].transform.FindChild("Car").gameObject.GetComponent<SpriteRenderer>().sprite.name);
 					tempSprite = Random.Range(0, carSprites.Count);
 					inactiveCarList [0].transform.FindChild ("Car").gameObject.GetComponent<SpriteRenderer> ().sprite = carSprites [tempSprite];
+					check = tempBadNames.Contains(inactiveCarList[0].transform.FindChild("Car").gameObject.GetComponent<SpriteRenderer>().sprite.name);
 				}
 			}
 			// Must follow the final sprite choice, since sizing reads the sprite name.
@@ -314,7 +314,7 @@ public class SpawnManager : MonoBehaviour {
 		}
 		tempCell.transform.position = new Vector3(car.transform.position.x, (car.transform.position.y + 2f), car.transform.position.z);
 		tempCell.transform.parent = car.transform.FindChild("Car");
-		tempCell.transform.rotation = new Quaternion(0f,0f,0f,0f);
+		tempCell.transform.rotation = Quaternion.identity;
 		inactiveCellphoneList.RemoveAt(0);
 	}
 

@@ -92,7 +92,11 @@ public class HighWayTests
     public void CrashedNormalDriversBringACopThatOilCrashes()
     {
         Play.Start("HighWay", "Oil=1", "Missiles=10");
-        for (int i = 0; i < 10 && GameObject.FindGameObjectWithTag("Police") == null; i++) Play.Do("tap PowerUp4", "wait 1");
+        for (int i = 0; i < 10 && GameObject.FindGameObjectWithTag("Police") == null; i++)
+        {
+            Play.Until(() => Play.Cars("NormalDriver").Any(c => c.transform.position.z is > -35f and < 35f));
+            Play.Do("tap PowerUp4", "wait 1");
+        }
         GameObject cop = GameObject.FindGameObjectWithTag("Police");
         Assert.True(Play.Get<SpawnManager>("SpawnManager").copLevels > 10);
         Assert.True(Play.Get<Animator>("Sirens").enabled);

@@ -81,6 +81,7 @@ namespace UnityEngine
         public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
 
         /// <summary>Inactive objects, and those under an inactive parent, are not found.</summary>
+        public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
