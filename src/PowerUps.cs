@@ -16,8 +16,7 @@ public class PowerUps : MonoBehaviour
     private GameObject powerupButton4;
     private List<GameObject> powerupButtons;
     /// <summary>
-    /// Stock caps; the setters clamp to the same numbers written as literals, so change both
-    /// together.
+    /// Stock caps; the setters clamp to them.
     /// </summary>
     private int maxShield = 15;
     private int maxOil = 20;
@@ -74,7 +73,7 @@ public class PowerUps : MonoBehaviour
             }
             else
             {
-                smokeCount = 15;
+                smokeCount = maxShield;
                 smokeText.text = smokeCount.ToString();
 
             }
@@ -97,7 +96,7 @@ public class PowerUps : MonoBehaviour
             }
             else
             {
-                oilCount = 20;
+                oilCount = maxOil;
                 oilText.text = oilCount.ToString();
 
             }
@@ -119,7 +118,7 @@ public class PowerUps : MonoBehaviour
             }
             else
             {
-                missileCount = 10;
+                missileCount = maxEMP;
                 missileText.text = missileCount.ToString();
 
             }
@@ -141,7 +140,7 @@ public class PowerUps : MonoBehaviour
             }
             else
             {
-                caltropCount = 20;
+                caltropCount = maxCaltrop;
                 caltropText.text = caltropCount.ToString();
 
             }
