@@ -438,16 +438,13 @@ public class Movement : MonoBehaviour {
         foreach(GameObject obj in normal){
             if (obj.name != "Car"){
             CarBehavior car = obj.GetComponent<CarBehavior>();
-            // This local hides the speed field of Movement.
-            int speed = car.carSpeed;
-            car.carSpeed = speed +amount;
+            car.carSpeed += amount;
             }
         }
         foreach(GameObject obj in text){
             if(obj.name != "Car"){
                 CarBehavior car = obj.GetComponent<CarBehavior>();
-                int speed = car.carSpeed;
-                car.carSpeed = speed +amount;
+                car.carSpeed += amount;
             }
         }
     }

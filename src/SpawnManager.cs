@@ -115,9 +115,6 @@ public class SpawnManager : MonoBehaviour {
 	/// </summary>
 	void HandleCopLevel ()
 	{
-		GameObject[] tempCop;
-		tempCop = GameObject.FindGameObjectsWithTag("Police");
-		int tempCopCount = tempCop.Length;
 		if (copLevel > 10 && currentActiveCops < 2) {
 			SpawnCop();
 		}

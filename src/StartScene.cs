@@ -306,7 +306,7 @@ public class StartScene : MonoBehaviour {
 		if (!boost1Active && CanAfford(boost.name,1)) {
 			boost1Active = true;
 			active1Name = boost.name;
-			boost1 = Instantiate(boost) as GameObject;
+			boost1 = Instantiate(boost);
 			boost1.transform.parent = activeHolder1.transform;
 			boost1.transform.localPosition = new Vector3(0f,0f,0f);
 			boost1.tag = "CurrentActivePower";
@@ -318,7 +318,7 @@ public class StartScene : MonoBehaviour {
 		}else if (!boost2Active && boost != currentBoost && CanAfford(boost.name, 2)) {
 			boost2Active = true;
 			active2Name = boost.name;
-			boost2 = Instantiate(boost) as GameObject;
+			boost2 = Instantiate(boost);
 			boost2.transform.parent = activeHolder2.transform;
 			boost2.transform.localPosition = new Vector3(0f,0f,0f);
 			boost2.tag = "CurrentActivePower";
