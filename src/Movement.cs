@@ -30,7 +30,7 @@ public class Movement : MonoBehaviour {
     int speedAdjustmentValue = 40;
     
     float screenRegion;
-    float yScreenRegion,yR;
+    float yScreenRegion,yTopRegion;
 
     public PowerUps powerups;
     float savedTime;
@@ -81,7 +81,7 @@ public class Movement : MonoBehaviour {
         // Touches below the bottom seventh and within 100 pixels of the top are kept for buttons,
         // not steering.
         yScreenRegion = Screen.height / 7;
-        yR = Screen.height - 100;
+        yTopRegion = Screen.height - 100;
     }
 
     /// <summary>
@@ -239,7 +239,7 @@ public class Movement : MonoBehaviour {
         	// Only the first touch steers; screen left half means left, right half means right.
         	if(Input.touches[0].position.y > yScreenRegion)
         	{
-        		if(Input.touches[0].position.y < yR)
+        		if(Input.touches[0].position.y < yTopRegion)
         		{
 		        	if(Input.touches[0].position.x < screenRegion)
 			        {

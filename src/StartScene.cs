@@ -245,13 +245,13 @@ public class StartScene : MonoBehaviour {
 			{
 				tapjoy.MakeMoneyMoney();
 				string boostName = hit.collider.gameObject.name;
-				string collideName = hit.collider.gameObject.tag;
+				string collideTag = hit.collider.gameObject.tag;
 				// The tag and name checks both run on the same hit, so a tapped boost goes through
 				// HandleBoost and then the name switch.
-				if (collideName == "UnlockedBoost"){
+				if (collideTag == "UnlockedBoost"){
 					SetPowerupText(hit.collider.gameObject.name);
 					HandleBoost(hit.collider.gameObject);
-				}else if (collideName == "CurrentActivePower"){
+				}else if (collideTag == "CurrentActivePower"){
 					// Any parent other than Holder1 is treated as slot 2.
 					if (hit.collider.gameObject.transform.parent.name == "Holder1"){
 						boost1Active = false;
